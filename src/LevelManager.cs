@@ -578,9 +578,7 @@ public class LevelManager : MonoBehaviour
         StopCoroutine("Timing");
         StartCoroutine("fail");
         StopCoroutine("ArrowPointing");
-        // This event text has a space before the colon, unlike the start and complete events, so
-        // it is reported under a separate event id.
-        GameAnalyticsSDK.GameAnalytics.NewDesignEvent("LevelProgression:Gameplay " + (currentlevel + 1) + " :LevelFailed");
+        GameAnalyticsSDK.GameAnalytics.NewDesignEvent("LevelProgression:Gameplay " + (currentlevel + 1) + ":LevelFailed");
     }
     IEnumerator fail()
     {
@@ -835,8 +833,7 @@ public class LevelManager : MonoBehaviour
                         paratropers[3].SetActive(true);
                         paratropers[4].GetComponent<splineMove>().pathContainer = level3paratroperPath5;
                         paratropers[4].SetActive(true);
-                        // helicopters[2] is given the same path as helicopters[1] in this level.
-                        helicopters[2].GetComponent<splineMove>().pathContainer = level3heliPath2;
+                        helicopters[2].GetComponent<splineMove>().pathContainer = level3heliPath3;
                         helicopters[2].SetActive(true);
                         break;
                     case 6:

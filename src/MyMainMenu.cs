@@ -25,14 +25,14 @@ public class MyMainMenu : MonoBehaviour
 		
 		Time.timeScale = 1f;
 	
-		// "RemoveAds" set to 1 hides the remove-ads button and stops the banner.
-		if (PlayerPrefs.GetInt ("RemoveAds") == 1) {
+		// "removeAds" set to 1 hides the remove-ads button and stops the banner.
+		if (PlayerPrefs.GetInt ("removeAds") == 1) {
 			Debug.Log("in the remove prefs");
 			removeAdsButton.SetActive(false);
 		}
 
 
-		if (PlayerPrefs.GetInt ("RemoveAds") != 1) {
+		if (PlayerPrefs.GetInt ("removeAds") != 1) {
 			ConsoliAds.Instance.ShowBanner (1);
 		}
 
@@ -78,7 +78,7 @@ public class MyMainMenu : MonoBehaviour
 		}
 
 		// Checked every frame so the button hides right after a purchase made on this screen.
-		if (PlayerPrefs.GetInt ("RemoveAds") == 1) {
+		if (PlayerPrefs.GetInt ("removeAds") == 1) {
 			removeAdsButton.SetActive(false);
 		}
 				

@@ -16,7 +16,7 @@ public class TrainWayPointFollow : MonoBehaviour
     public bool isCustomStart = false;
     private bool follow = true;
 
-    void start()
+    void Start()
     {
         follow = false;
         if (isCustomStart)
