@@ -221,8 +221,8 @@ public static class Scenes
 			follow.objectToMoveTowards = track.transform.GetChild(node);
 			return follow.gameObject;
 		}
-		level.trainEngine = Wagon("TrainEngine", 0, 1);
-		level.trainBogi = Wagon("TrainBogi", -6, 0);
+		level.trainEngine = Wagon("TrainEngine", 20, 3);
+		level.trainBogi = Wagon("TrainBogi", 14, 2);
 		train.wagons = new[] { level.trainEngine, level.trainBogi };
 		var stop = Add<TrainStopPoint>("TrainStopPoint", level.trainEngine, at: new Vector3(0, 0, 2)).gameObject.AddComponent<BoxCollider>();
 		(stop.isTrigger, stop.size) = (true, new Vector3(2, 2, 2));

@@ -203,10 +203,10 @@ public class JobTests : GameTest
 		Start();
 		ToGameplay();
 		OpeningRun();
-		// Each wagon starts at the node named like its target: the engine heads for Node1, the bogi for Node0.
-		Assert.Equal(1, Obj("TrainEngine").GetComponent<TrainWayPointFollow>().currentNodeIndex);
+		// Each wagon starts at the node named like its target: the engine heads for Node3, the bogi for Node2.
+		Assert.Equal(3, Obj("TrainEngine").GetComponent<TrainWayPointFollow>().currentNodeIndex);
 		Run("wait 0.5");
-		Assert.True(Obj("TrainBogi").transform.position.z > -6);
+		Assert.True(Obj("TrainBogi").transform.position.z > 14);
 		Assert.True(Obj("TrainAudio").GetComponent<AudioSource>().isPlaying);
 	}
 
