@@ -51,9 +51,15 @@ public class TrainWayPointFollow : MonoBehaviour
 
     void checkAndChangeNextNode()
     {
-        // A node counts as reached within 2 units of it.
+        // A node counts as reached within 2 units of it. The last node of a path that is not
+        // circular ends the run, and the wagon stops there.
         if ((transform.position - path.nodes[currentNodeIndex].transform.position).magnitude < 2f)
         {
+            if (currentNodeIndex == path.nodes.Length - 1)
+            {
+                follow = false;
+                return;
+            }
             currentNodeIndex += 1;
             objectToMoveTowards = path.nodes[currentNodeIndex];
         }

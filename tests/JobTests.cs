@@ -239,6 +239,21 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
+	public void J11_WithoutAStationTheTrainStopsAtTheEndOfTheTrack()
+	{
+		Start();
+		ToGameplay();
+		Run("Station.SetActive false");
+		OpeningRun();
+		Run("wait 10");
+		var engine = Obj("TrainEngine").transform.position;
+		Assert.InRange((engine - Obj("Node14").transform.position).magnitude, 0f, 2f);
+		Run("wait 1");
+		Assert.Equal(engine, Obj("TrainEngine").transform.position);
+		Assert.DoesNotContain("Error", Printed);
+	}
+
+	[Fact]
 	public void J12_WavesAndCompletion()
 	{
 		Start();
