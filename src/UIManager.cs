@@ -134,6 +134,9 @@ public class UiManager : MonoBehaviour
 
     public void GoToCharSelection()
     {
+        // timeScale carries across scene loads; a level left with time stopped must not freeze the
+        // character selection scene.
+        Time.timeScale = 1f;
         loadingPannel.SetActive(true);
         asyn =  SceneManager.LoadSceneAsync(charselectionSceneName);
         showEarnCoinPanel = true;

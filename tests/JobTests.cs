@@ -365,10 +365,12 @@ public class JobTests : GameTest
 		ToGameplay();
 		ClearPrinted();
 		var loading = Obj("LoadingPanel");
-		Run(command);
+		// From the fail panel that No thanks leaves with time stopped, each scene starts at normal speed.
+		Run("LevelManager.OnNothanks", command);
 		Assert.True(loading.activeSelf);
 		Run("wait 0.1");
 		Assert.Contains("Scene: " + scene, Printed);
+		Assert.Equal(1, Time.timeScale);
 		if (scene == "CharacterSelection")
 		{
 			Assert.True(Active("EarnCoinsPanel"));
