@@ -56,8 +56,7 @@ public class LoginReward : MonoBehaviour
 	public void GiveCash()
 	{
 
-		// Pays a fixed 500, whatever rewardAmount is set to.
-		PlayerPrefs.SetInt("totalCash", PlayerPrefs.GetInt("totalCash") + 500);
+		PlayerPrefs.SetInt("totalCash", PlayerPrefs.GetInt("totalCash") + rewardAmount);
 		PlayerPrefs.SetInt("loginRewardGiven",1);
 
 		// Schedules a reminder one day from the moment of claiming.
