@@ -22,13 +22,13 @@ public class LoginReward : MonoBehaviour
 	{
 		// Only the first instance is kept; later copies destroy themselves, though GiveReward is
 		// still called below.
-		if (LoginReward.instance == null)
+		if (instance == null)
 		{
-			LoginReward.instance = this;
+			instance = this;
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		GiveReward();
 	}
@@ -36,8 +36,8 @@ public class LoginReward : MonoBehaviour
 	public void GiveReward()
 	{
 		counter = 0;
-		base.gameObject.SetActive(true);
-		base.StartCoroutine(RewardCounter());
+		gameObject.SetActive(true);
+		StartCoroutine(RewardCounter());
 	}
 
 	private IEnumerator RewardCounter()
@@ -46,11 +46,10 @@ public class LoginReward : MonoBehaviour
 		while (counter < rewardAmount)
 		{
 			counter += 20;
-			amountText.text = "X" + counter.ToString();
+			amountText.text = "X" + counter;
 			yield return new WaitForSeconds(textCountDelay);
 		}
 		okButton.SetActive(true);
-		yield break;
 	}
 
 	public void GiveCash()
@@ -60,7 +59,7 @@ public class LoginReward : MonoBehaviour
 		PlayerPrefs.SetInt("loginRewardGiven",1);
 
 		// Schedules a reminder one day from the moment of claiming.
-		NotificationManager.SendWithAppIcon(TimeSpan.FromDays(1), "Your Daily Reward is ready", "Claim your reward", UnityEngine.Color.green, Enums.NotificationIcon.Coin, false);
+		NotificationManager.SendWithAppIcon(TimeSpan.FromDays(1), "Your Daily Reward is ready", "Claim your reward", Color.green, Enums.NotificationIcon.Coin, false);
 
 	}
 }
