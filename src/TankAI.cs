@@ -84,7 +84,7 @@ void HitDamage(){
 			{
 		if(muzzeleFlash && HWRWeaponSystem.WeaponSystem.Pool != null)
 		{
-			GameObject flash = HWRWeaponSystem.WeaponSystem.Pool.Instantiate(muzzeleFlash, 
+			HWRWeaponSystem.WeaponSystem.Pool.Instantiate(muzzeleFlash, 
 				                                                                 shootPoint.transform.position, 
 				                                                                 shootPoint.transform.rotation,5);
 			}
