@@ -41,8 +41,8 @@ public class TrainWayPointFollow : MonoBehaviour
 
             // Movement per frame is capped at one unit. For example, speed 20 with a 0.1 s frame
             // moves 1 unit, not 2.
-            float stepForMOove = Mathf.Clamp01(speed * Time.deltaTime);
-            transform.position += transform.forward * stepForMOove;
+            float stepForMove = Mathf.Clamp01(speed * Time.deltaTime);
+            transform.position += transform.forward * stepForMove;
             Debug.DrawLine(transform.position, objectToMoveTowards.position, Color.cyan);
 
             checkAndChangeNextNode();
