@@ -7,13 +7,13 @@ using UnityEngine.UI;
 using UnityStandardAssets.Water;
 using Xunit;
 
-/// <summary>One short test a job of ../shared/JOBS.md, run through the host as a player would.</summary>
+/// <summary>One short test a job of the game, run through the host as a player would.</summary>
 public class JobTests : GameTest
 {
 	static AudioSource GameAudio => Obj("SoundController").GetComponent<AudioSource>();
 
 	[Fact]
-	public void J1_MainMenuOpens()
+	public void MainMenuOpens()
 	{
 		Start();
 		Assert.Contains("Ad: banner 1 shown", Printed);
@@ -25,7 +25,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J2_DailyLoginReward()
+	public void DailyLoginReward()
 	{
 		Start();
 		Assert.Equal("X20", Text("RewardAmountText"));
@@ -43,7 +43,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J3_MainMenuButtons()
+	public void MainMenuButtons()
 	{
 		Start();
 		Run("MyMainMenu.OnMoreApps", "MyMainMenu.onPrivacyPolicy");
@@ -63,7 +63,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J4_ExitOfferCoins()
+	public void ExitOfferCoins()
 	{
 		Start();
 		Run("key Escape", "MyMainMenu.ShowExtraCoinsRewarded");
@@ -76,7 +76,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LevelSelection()
+	public void LevelSelection()
 	{
 		Start(("unlocklevel", 1));
 		Run("MyMainMenu.OnPlay");
@@ -108,7 +108,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J6_UnlockLevelByVideo()
+	public void UnlockLevelByVideo()
 	{
 		Start();
 		Run("MyMainMenu.OnPlay", "LevelSelectionManager.ShowUnlockLevelsRewarded");
@@ -120,7 +120,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J7_PurchasesAreAnsweredUnpaid()
+	public void PurchasesAreAnsweredUnpaid()
 	{
 		Start();
 		Run("IAPPlugin.BuyProductID com.atdrtg.removeads", "MyMainMenu.OnPlay", "LevelSelectionManager.UnlockLevels com.atdrtg.unlocklevels");
@@ -132,7 +132,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J8_RobotSelection()
+	public void RobotShop()
 	{
 		Start(("totalCash", 1500));
 		ToCharacterSelection();
@@ -165,7 +165,7 @@ public class JobTests : GameTest
 	[InlineData(2, 14)]
 	[InlineData(3, 18)]
 	[InlineData(4, 20)]
-	public void J9_LevelStart(int level, int killTarget)
+	public void LevelStart(int level, int killTarget)
 	{
 		Start(("unlocklevel", 4));
 		RobotSelection.SelectionIndex = 2;
@@ -198,7 +198,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_OpeningRun()
+	public void OpeningRunToTheTrain()
 	{
 		Start();
 		ToGameplay();
@@ -211,7 +211,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_TrainDriveAndStop()
+	public void TrainDriveAndStop()
 	{
 		Start();
 		ToGameplay();
@@ -239,7 +239,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_WithoutAStationTheTrainStopsAtTheEndOfTheTrack()
+	public void WithoutAStationTheTrainStopsAtTheEndOfTheTrack()
 	{
 		Start();
 		ToGameplay();
@@ -254,7 +254,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_WavesAndCompletion()
+	public void WavesAndCompletion()
 	{
 		Start();
 		ToGameplay();
@@ -272,7 +272,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_EnemyFireAndParatroopers()
+	public void EnemyFireAndParatroopers()
 	{
 		Start(("unlocklevel", 1));
 		ToGameplay(1);
@@ -295,7 +295,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_LevelComplete()
+	public void LevelComplete()
 	{
 		Start();
 		ToGameplay();
@@ -311,7 +311,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_FailPaths()
+	public void FailPaths()
 	{
 		Start();
 		ToGameplay();
@@ -337,7 +337,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J16_PauseAndResume()
+	public void PauseAndResume()
 	{
 		Start();
 		ToGameplay();
@@ -359,7 +359,7 @@ public class JobTests : GameTest
 	[InlineData("LevelManager.OnMainMenu", "MainMenu")]
 	[InlineData("LevelManager.OnNext", "LevelSelection")]
 	[InlineData("UiManager.GoToCharSelection", "CharacterSelection")]
-	public void J16_Navigation(string command, string scene)
+	public void Navigation(string command, string scene)
 	{
 		Start();
 		ToGameplay();
@@ -380,7 +380,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J17_InLevelMessagesAndCamera()
+	public void InLevelMessagesAndCamera()
 	{
 		Start();
 		ToGameplay();
@@ -407,7 +407,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_Sounds()
+	public void Sounds()
 	{
 		Start();
 		ToGameplay();
@@ -425,7 +425,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J19_SceneEffects()
+	public void SceneEffects()
 	{
 		Start();
 		ToGameplay();
